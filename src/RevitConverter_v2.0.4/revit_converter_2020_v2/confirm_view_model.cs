@@ -84,11 +84,10 @@ namespace Revit_Converter_2020_V2
                 try
                 {
                     
-                    var _ = new FileInfo(Path.Combine(this.OutputDirectory, this.OutputFilename));
+                    new FileInfo(Path.Combine(this.OutputDirectory, this.OutputFilename));
                 }
-                catch (System.Exception ex)
+                catch (System.Exception)
                 {
-                    string __ = ex.Message;
                     return false;
                 }
                
